@@ -342,7 +342,7 @@ public class PTGooglePlayStore : PTStoreManager
 	private void purchaseSucceededEvent(GooglePurchase purchase)
 	{
 		UnityEngine.Debug.Log("purchaseSucceededEvent: " + purchase);
-		purchaseSuccessful(purchase.ToString());
+		purchaseSuccessful(purchase.productId);
 		
 		if(IsProductConsumable(purchase.productId))
 		{

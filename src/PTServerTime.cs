@@ -1,0 +1,9 @@
+using System;
+
+public class PTServerTime
+{
+	public static DateTime GetDeviceDateTime()
+	{
+		return DateTime.Now;
+	}
+}

@@ -1,0 +1,7 @@
+public class Text
+{
+	public static string Currency(int iValue, ECurrencyType eType, bool bShort)
+	{
+		return iValue + " " + eType;
+	}
+}
