@@ -57,7 +57,7 @@ public class Scene
 	{
 		GoogleIAB.Listing = new List<GoogleSkuInfo>
 		{
-			new GoogleSkuInfo { productId = "gold_small", title = "Gold Pile (Sample Game)", price = "$0.99" },
+			new GoogleSkuInfo { productId = "gold_small", title = "Gold Pile", price = "$0.99" },
 			new GoogleSkuInfo { productId = "cash_small", title = "Cash Stack", price = "$1.99" },
 			new GoogleSkuInfo { productId = "pack_starter", title = "Starter Pack", price = "$4.99" },
 			new GoogleSkuInfo { productId = "deal_blaster", title = "Blaster Deal", price = "$2.99" }

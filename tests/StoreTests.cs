@@ -62,12 +62,16 @@ public class StoreTests : GameTest
 	}
 
 	[Fact]
-	public void OwnedConsumableFoundAtStartIsConsumedAndGranted()
+	public void OwnedConsumableFoundAtStartIsConsumedGrantedAndKeptForTheNextStart()
 	{
 		GoogleIAB.Owned.Add(new GooglePurchase { productId = "gold_small" });
 		Start();
 		Assert.Equal(100, Player().GetCurrency(ECurrencyType.Gold));
 		Assert.Empty(GoogleIAB.Owned);
+
+		Restart();
+		Start();
+		Assert.Equal(100, Player().GetCurrency(ECurrencyType.Gold));
 	}
 
 	[Fact]
