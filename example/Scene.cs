@@ -9,6 +9,7 @@ public class DemoScreen : UIScreen
 {
 	public bool m_bDelayFadeIn;
 	public int m_iClicks;
+	public GameObject m_LastClicked;
 
 	public override bool DelayFadeIn()
 	{
@@ -38,9 +39,10 @@ public class DemoScreen : UIScreen
 		SetUILabelColor("Label_Upgrade", GetGreenUpgradeSegmentPulse());
 	}
 
-	private void OnClicked(GameObject target)
+	private void OnClicked(GameObject button)
 	{
 		m_iClicks++;
+		m_LastClicked = button;
 	}
 }
 

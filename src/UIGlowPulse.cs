@@ -31,6 +31,10 @@ public class UIGlowPulse : UnityEngine.MonoBehaviour
 			{
 				num = 0f;
 			}
+			else
+			{
+				num = (num - this.NagPulseOff) / this.NagPulseOn;
+			}
 		}
 		else
 		{

@@ -129,7 +129,7 @@ public class UIScreenButton : UIButtonColor
 		if (onClickTarget == null)
 			onClickTarget = gameObject;
 
-		onClickTarget.SendMessage(onClickFunctionName, onClickTarget, SendMessageOptions.DontRequireReceiver);
+		onClickTarget.SendMessage(onClickFunctionName, gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public void UpdateColor(bool shouldBeEnabled, bool immediate)

@@ -91,6 +91,7 @@ public class ScreenTests : GameTest
 		Scene.Frames(20);
 		Assert.True(Scene.Click(scene.PlayButton));
 		Assert.Equal(1, scene.Main.m_iClicks);
+		Assert.Same(scene.PlayButton.gameObject, scene.Main.m_LastClicked);
 	}
 
 	[Fact]

@@ -26,7 +26,7 @@ public class WidgetTests : GameTest
 		glow.NagPulse = true;
 		Host.Step(2f);
 		Assert.Equal(0f, sprite.alpha, 3);
-		Host.Step(2f);
+		Host.Step(2.5f);
 		Assert.Equal(0.5f, sprite.alpha, 3);
 	}
 
