@@ -21,36 +21,36 @@ public class UIGlowPulse : UnityEngine.MonoBehaviour
 
 	private void Update()
 	{
-		float num = 0f;
+		float fCycle = 0f;
 		if (this.NagPulse)
 		{
 			// The cycle runs NagPulseOn + NagPulseOff units long; the first NagPulseOff units stay
 			// dark, then one pulse plays. With 2 and 5, values 0..5 give zero and 5..7 glow.
-			num = (UnityEngine.Time.realtimeSinceStartup * this.Rate + this.Phase) % (this.NagPulseOn + this.NagPulseOff);
-			if (num < this.NagPulseOff)
+			fCycle = (UnityEngine.Time.realtimeSinceStartup * this.Rate + this.Phase) % (this.NagPulseOn + this.NagPulseOff);
+			if (fCycle < this.NagPulseOff)
 			{
-				num = 0f;
+				fCycle = 0f;
 			}
 			else
 			{
-				num = (num - this.NagPulseOff) / this.NagPulseOn;
+				fCycle = (fCycle - this.NagPulseOff) / this.NagPulseOn;
 			}
 		}
 		else
 		{
-			num = (UnityEngine.Time.realtimeSinceStartup * this.Rate + this.Phase) % 1f;
+			fCycle = (UnityEngine.Time.realtimeSinceStartup * this.Rate + this.Phase) % 1f;
 		}
 		// Shifting by a quarter turn makes sin start at -1, so alpha begins at 0, peaks at half
 		// the cycle and returns to 0.
-		float num2 = num * 2f * 3.14159274f - 1.57079637f;
-		float num3 = (UnityEngine.Mathf.Sin(num2) + 1f) * 0.5f;
+		float fAngle = fCycle * 2f * UnityEngine.Mathf.PI - UnityEngine.Mathf.PI * 0.5f;
+		float fGlow = (UnityEngine.Mathf.Sin(fAngle) + 1f) * 0.5f;
 		if (this.ParentWidget != null)
 		{
-			this.m_Widget.alpha = num3 * this.ParentWidget.alpha;
+			this.m_Widget.alpha = fGlow * this.ParentWidget.alpha;
 		}
 		else
 		{
-			this.m_Widget.alpha = num3;
+			this.m_Widget.alpha = fGlow;
 		}
 	}
 }
