@@ -351,10 +351,10 @@ public class UIScreen : MonoBehaviour
 	}
 	protected void SetUISprite(string strSpriteName, string strSprite, GameObject parent = null)
 	{
-		GameObject uibuttonbar = SceneUtil.FindChildGameObject(parent == null ? m_screenRoot : parent, strSpriteName, true);
-		if(uibuttonbar != null)
+		GameObject spriteGameObject = SceneUtil.FindChildGameObject(parent == null ? m_screenRoot : parent, strSpriteName, true);
+		if(spriteGameObject != null)
 		{
-			UISprite sprite = uibuttonbar.GetComponent<UISprite>();
+			UISprite sprite = spriteGameObject.GetComponent<UISprite>();
 			if(sprite != null)
 			{
 				sprite.spriteName = strSprite;
