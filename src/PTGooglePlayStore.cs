@@ -220,7 +220,7 @@ public class PTGooglePlayStore : PTStoreManager
 		GameData.GetInstance().Save();
 	}
 	
-	//Extjanal Event Handlers
+	//External Event Handlers
 	public void queryInventorySucceededEvent(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
 	{	
 		if(skus.Count > 0) 
