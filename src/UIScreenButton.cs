@@ -77,7 +77,7 @@ public class UIScreenButton : UIButtonColor
 		{
 			// Outside play mode the collider follows only m_bIsEnabled, so editor previews keep it
 			// on.
-			bool bCanEnableCollider = ((m_bIsEnabled && (CanScreenProcessInput() || !Application.isPlaying)) == true) ? true : false;
+			bool bCanEnableCollider = m_bIsEnabled && (CanScreenProcessInput() || !Application.isPlaying);
 			// m_bForceEnable turns the collider on for one frame only, then clears itself.
 			if(m_bForceEnable)
 			{
