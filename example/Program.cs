@@ -1,5 +1,5 @@
 // Does Unity's part and no more: builds the scene, starts it, steps frames, taps buttons whose collider is
-// on, and prints what the game's code computed for each job. It never sets billing to pay.
+// on, and prints what the game's code computed. It never sets billing to pay.
 using System;
 using UnityEngine;
 
@@ -16,7 +16,7 @@ public static class Program
 		Scene.Frames(20);
 		Print("after its fade");
 
-		Console.WriteLine("== 1, 2: glow pulse and inherited colour");
+		Console.WriteLine("== Glow pulse and inherited colour");
 		for (int i = 0; i < 4; i++)
 		{
 			Scene.Frames(4);
@@ -26,11 +26,11 @@ public static class Program
 		Scene.Frames(1);
 		Console.WriteLine("panel " + scene.Panel.color + " -> tint " + scene.Tint.color);
 
-		Console.WriteLine("== 6: content set by the screen");
+		Console.WriteLine("== Content set by the screen");
 		Console.WriteLine("title '" + Label("Label_Title").text + "' " + Label("Label_Title").color + ", icon '" + Find("Sprite_Icon").GetComponent<UISprite>().spriteName
 			+ "', badge active " + Find("Badge").activeInHierarchy + ", score '" + Label("Label_Value").text + "', upgrade pulse " + Label("Label_Upgrade").color);
 
-		Console.WriteLine("== 7: screen button");
+		Console.WriteLine("== Screen button");
 		Console.WriteLine("tap Play: delivered " + Scene.Click(scene.PlayButton) + ", clicks " + scene.Main.m_iClicks);
 		scene.PlayButton.isEnabled = false;
 		Scene.Frames(10);
@@ -38,7 +38,7 @@ public static class Program
 		scene.PlayButton.isEnabled = true;
 		Scene.Frames(10);
 
-		Console.WriteLine("== 4, 5: modal dialog");
+		Console.WriteLine("== Modal dialog");
 		UIScreenManager.GetInstance().ShowModalDialog(scene.Dialog);
 		Scene.Frames(20);
 		Print("dialog shown");
@@ -47,7 +47,7 @@ public static class Program
 		Scene.Frames(20);
 		Print("dialog closed");
 
-		Console.WriteLine("== 3, 4: switch to Shop (waits for its own fade-in cue)");
+		Console.WriteLine("== Switch to Shop (waits for its own fade-in cue)");
 		UIScreenManager.GetInstance().ActivateScreen(scene.Shop);
 		Scene.Frames(1);
 		Print("switching");
@@ -60,22 +60,22 @@ public static class Program
 		UIScreenManager.GetInstance().ActivateScreen(scene.Main, EUIScreenActivate.SkipFadeIn);
 		Print("back to Main, skipping the fade");
 
-		Console.WriteLine("== 12: store product data");
+		Console.WriteLine("== Store product data");
 		PTStoreManager store = PTInAppPurchasing.GetStoreManager();
 		Console.WriteLine("can purchase " + store.CanPurchase() + ", currency code " + store.GetProductCurrencyCode("gold_small"));
 		foreach (IAPItem item in PTInAppPurchasing.GetIAPItems())
 			Console.WriteLine(item.GameID + ": '" + store.GetProductTitle(item.StoreConnectID) + "' " + store.GetProductPrice(item.StoreConnectID)
 				+ " (symbol " + store.GetProductCurrencySymbol(item.StoreConnectID) + "), owned " + store.IsOwned(item.StoreConnectID));
 
-		Console.WriteLine("== 13, 8: buying the starter pack without paying");
+		Console.WriteLine("== Buying the starter pack without paying");
 		store.purchaseProduct("pack_starter", 1);
 		IAPCurrencyPackItem pack = PTInAppPurchasing.GetIAPItem("Pack_Starter") as IAPCurrencyPackItem;
 		Console.WriteLine("pack owned " + pack.IsOwned() + ", gold " + Gold());
 
-		Console.WriteLine("== 14: restore");
+		Console.WriteLine("== Restore");
 		store.RestoreCompletedTransactions(() => Console.WriteLine("restore succeeded"), () => Console.WriteLine("restore failed"));
 
-		Console.WriteLine("== 9, 10, 11: the deal");
+		Console.WriteLine("== The deal");
 		IAPDealItem deal = PTInAppPurchasing.GetIAPItem("Deal_Blaster") as IAPDealItem;
 		Console.WriteLine("before unlock: available " + deal.IsAvailableToPurchase());
 		deal.Unlock();
@@ -89,7 +89,7 @@ public static class Program
 		Console.WriteLine("loaded with 1 hour: unlocked " + loaded.HasBeenUnlocked() + ", available " + loaded.IsAvailableToPurchase()
 			+ ", expires " + (loaded.GetExpiryTime(out expiry) ? expiry.ToString("u") : "-"));
 
-		Console.WriteLine("== 15: Play Games");
+		Console.WriteLine("== Play Games");
 		Console.WriteLine("signed in " + PTGPGServicesManager.GetInstance().IsAuthenticated() + ", immersive mode " + EtceteraAndroid.ImmersiveMode);
 		PTGPGServicesManager.GetInstance().Authenticate(true);
 	}
